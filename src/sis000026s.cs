@@ -75,7 +75,7 @@ namespace cambiarFecHor
                 if (!System.IO.File.Exists (archivo))
                     System.IO.File.Create (archivo).Close();            
                 
-                System.IO.File.SetLastWriteTime(archivo, new DateTime(dia, mes, anio, hora, minutos, segundos));
+                System.IO.File.SetLastWriteTime(archivo, new DateTime(anio, mes, dia, hora, minutos, segundos));
             }
             catch (Exception ex)
             {

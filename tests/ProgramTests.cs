@@ -40,5 +40,21 @@ namespace cambiarFecHor
             }
             Assert.False(File.Exists(Path.Combine(carpeta, "a.txt")));
         }
+
+        [Fact]
+        public void FijaLaFechaDeUnArchivoExistenteYCreaElQueFalta()
+        {
+            string carpeta = Directory.CreateTempSubdirectory().FullName;
+            string existente = Path.Combine(carpeta, "a.txt"), nuevo = Path.Combine(carpeta, "nuevo.txt");
+            File.WriteAllText(existente, "contenido");
+            Ejecuta(carpeta, "a.txt,13,12,2026,10:30:00");
+            Ejecuta(carpeta, "nuevo.txt,1,2,2025,08:05:09");
+
+            Assert.Equal(new DateTime(2026, 12, 13, 10, 30, 0), File.GetLastWriteTime(existente));
+            Assert.Equal("contenido", File.ReadAllText(existente));
+            Assert.Equal(new DateTime(2025, 2, 1, 8, 5, 9), File.GetLastWriteTime(nuevo));
+            Assert.Equal(0, new FileInfo(nuevo).Length);
+            Assert.False(File.Exists(Path.Combine(carpeta, "sis000026log.txt")));
+        }
     }
 }
