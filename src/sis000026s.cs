@@ -22,7 +22,7 @@ namespace cambiarFecHor
         /// </summary>
         public void AgregaLog(string mensaje, bool agrega = false)
         {
-            mensaje = string.Format(System.DateTime.Now.ToString() + ":" + mensaje);
+            mensaje = System.DateTime.Now.ToString() + ":" + mensaje;
 
             using (System.IO.StreamWriter outfile = 
                     new System.IO.StreamWriter(this.nombreArchivo, agrega))
