@@ -27,7 +27,7 @@ namespace cambiarFecHor
             using (System.IO.StreamWriter outfile = 
                     new System.IO.StreamWriter(this.nombreArchivo, agrega))
             {
-                outfile.Write(mensaje.ToString() + System.Environment.NewLine);
+                outfile.Write(mensaje + System.Environment.NewLine);
             }                
         }
     }
